@@ -46,7 +46,7 @@ public class TouchGesture : MonoBehaviour
         if (Input.GetMouseButtonUp(0))
         {
             flag = false;
-            tweened = false;
+            tweened = true;
             tweenTime = 0;
             aa = 2;
         }
@@ -85,9 +85,8 @@ public class TouchGesture : MonoBehaviour
                 tweened = false;
                 return;
             }
-            // Coasting scales the last drag delta down linearly, e.g. at tweenTime 1 of
-            // maxTweenTime 2 it applies half of offsetPos. tweened is never set true here, so this
-            // branch stays idle.
+            // Coasting after release scales the last drag delta down linearly, e.g. at tweenTime 1
+            // of maxTweenTime 2 it applies half of offsetPos.
             Vector3 tweenEndPos = offsetPos * (1 - tweenTime / maxTweenTime);
             obj.transform.Rotate(new Vector3(tweenEndPos.y, -tweenEndPos.x, 0) * speed);
             if (obj.transform.localRotation.eulerAngles.x <= 350&&

@@ -53,8 +53,8 @@ public class TrueParkingSpace : MonoBehaviour
                 float tmp_progressBar_desc = 0;
                 if (tmp_a >= tmp_b)
                 {
-                    // Stars: under 5 degrees off gives 3, under 12 gives 2, under 20 gives 1. The
-                    // one-star second range (>340 and <=338) can never match.
+                    // Stars: under 5 degrees off gives 3, under 12 gives 2, under 20 gives 1, on
+                    // either side of the bay's heading.
                     if (temp_carAngle_y >= 0 && temp_carAngle_y < 5 ||
                         temp_carAngle_y > 355 && temp_carAngle_y <= 360)
                     {
@@ -62,13 +62,13 @@ public class TrueParkingSpace : MonoBehaviour
                         MyGameManager.GetInstance().curLevelGainStarNum = 3;
                     }
                     else if (temp_carAngle_y >= 5 && temp_carAngle_y < 12 ||
-                         temp_carAngle_y > 338 && temp_carAngle_y <= 355)
+                         temp_carAngle_y > 348 && temp_carAngle_y <= 355)
                     {
                         tmp_progressBar_desc = 0.2f;
                         MyGameManager.GetInstance().curLevelGainStarNum = 2;
                     }
                     else if (temp_carAngle_y >= 12 && temp_carAngle_y < 20 ||
-                         temp_carAngle_y > 340 && temp_carAngle_y <= 338)
+                         temp_carAngle_y > 340 && temp_carAngle_y <= 348)
                     {
                         tmp_progressBar_desc = 0.1f;
                         MyGameManager.GetInstance().curLevelGainStarNum = 1;
@@ -115,13 +115,13 @@ public class TrueParkingSpace : MonoBehaviour
                         MyGameManager.GetInstance().curLevelGainStarNum = 3;
                     }
                     else if (temp_carAngle_y >= 5 && temp_carAngle_y < 12 ||
-                         temp_carAngle_y > 338 && temp_carAngle_y <= 355)
+                         temp_carAngle_y > 348 && temp_carAngle_y <= 355)
                     {
                         tmp_progressBar_desc = 0.2f;
                         MyGameManager.GetInstance().curLevelGainStarNum = 2;
                     }
                     else if (temp_carAngle_y >= 12 && temp_carAngle_y < 20 ||
-                         temp_carAngle_y > 340 && temp_carAngle_y <= 338)
+                         temp_carAngle_y > 340 && temp_carAngle_y <= 348)
                     {
                         tmp_progressBar_desc = 0.1f;
                         MyGameManager.GetInstance().curLevelGainStarNum = 1;

@@ -47,4 +47,10 @@ public class UI_LevelSelect : MonoBehaviour
         MyGameManager.GetInstance().GotoConverScene();
 
     }
+    void PressLevelBtn(tk2dUIItem item)          //选择关卡, the item is named by its level number
+    {
+        item.enabled = false;
+        MyGameManager.GetInstance().curLevel = int.Parse(item.name);
+        MyGameManager.GetInstance().GotoLoadingScene();
+    }
 }

@@ -1,0 +1,4 @@
+public static class GameData
+{
+    public static float soundValue = 1f;     //音量
+}
