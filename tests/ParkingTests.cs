@@ -66,6 +66,14 @@ public class ParkingTests
     }
 
     [Fact]
+    public void AWinDueAfterTheLoseIsRefused()
+    {
+        string o = Level(2, "wait 54.92/place Car 0 0 22 0/wait 8/show MyGameManager/");
+        Assert.Contains("isWin=False, isLose=True", Shown(o, "MyGameManager")[0]);
+        Assert.Equal(0, Count(o, "win"));
+    }
+
+    [Fact]
     public void TheLosePanelRestartsSelectsALevelOrGoesToTheMenuOnce()
     {
         string o = Level(5, "wait 61/press PressFbBtn/press PressTtBtn/press PressMoreGamesBtn/press PressRemoveAdsBtn/"
