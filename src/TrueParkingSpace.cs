@@ -127,7 +127,7 @@ public class TrueParkingSpace : MonoBehaviour
                         MyGameManager.GetInstance().curLevelGainStarNum = 1;
                     }
                     float tmp_progressBar_value;
-                    if (temp_carAngle_y < 340)
+                    if (temp_carAngle_y < 20)
                     {
                         tmp_progressBar_value = 1;
                     }

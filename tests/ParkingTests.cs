@@ -41,7 +41,7 @@ public class ParkingTests
     [Fact]
     public void StarsFollowTheAngleOnEitherSideFarOffGivesNoWinAndLeavingDrainsTheBar()
     {
-        string o = Level(2, "place Car 0 0 22 30/wait 5/show MyGameManager/place Car 0 0 22 -30/wait 2/show MyGameManager/"
+        string o = Level(2, "place Car 0 0 22 30/wait 5/show MyGameManager/show progressBar/place Car 0 0 22 -30/wait 2/show MyGameManager/"
             + "place Car 0 0 22 -15/show MyGameManager/place Car 0 0 22 15/show MyGameManager/place Car 0 0 22 -8/show MyGameManager/"
             + "place Car 0 0 22 8/show MyGameManager/place Car 0 0 22 -3/show MyGameManager/"
             + "place Car 0 0 0 0/show progressBar/wait 0.2/show progressBar/wait 0.5/show progressBar/");
@@ -49,8 +49,9 @@ public class ParkingTests
         int[] stars = { 0, 0, 1, 1, 2, 2, 3 };
         for (int i = 0; i < stars.Length; i++) Assert.Equal(stars[i], Field(state[i], "curLevelGainStarNum"));
         Assert.Contains("isWin=False", state[1]);
-        Assert.Equal(0.2f, Field(bar[0], "fillAmount") - Field(bar[1], "fillAmount"), 0.03f);
-        Assert.Contains("progressBar inactive", bar[2]);
+        Assert.Equal((180 - 30) / 160f - 0.3f, Field(bar[0], "fillAmount"), 0.005f);
+        Assert.Equal(0.2f, Field(bar[1], "fillAmount") - Field(bar[2], "fillAmount"), 0.03f);
+        Assert.Contains("progressBar inactive", bar[3]);
     }
 
     [Fact]
