@@ -46,12 +46,12 @@ public class TrueParkingSpace : MonoBehaviour
                 }
 
                 // This is the absolute yaw difference, 0..360, so near-aligned cars read either
-                // near 0 or near 360. tmp_a and tmp_b pick which side is closer.
+                // near 0 or near 360. distanceTo20 and distanceTo340 pick which side is closer.
                 float temp_carAngle_y = Mathf.Abs(transform.eulerAngles.y - cube2.hitObject.transform.eulerAngles.y);
-                float tmp_a = Mathf.Abs(temp_carAngle_y - 20);
-                float tmp_b = Mathf.Abs(temp_carAngle_y - 340);
+                float distanceTo20 = Mathf.Abs(temp_carAngle_y - 20);
+                float distanceTo340 = Mathf.Abs(temp_carAngle_y - 340);
                 float tmp_progressBar_desc = 0;
-                if (tmp_a >= tmp_b)
+                if (distanceTo20 >= distanceTo340)
                 {
                     // Stars: under 5 degrees off gives 3, under 12 gives 2, under 20 gives 1, on
                     // either side of the bay's heading.
@@ -88,9 +88,8 @@ public class TrueParkingSpace : MonoBehaviour
                     UI_Game.instance.progressBar.fillAmount = Mathf.MoveTowards(UI_Game.instance.progressBar.fillAmount, (tmp_progressBar_value - 0.3f + tmp_progressBar_desc), Time.deltaTime * 0.3f);
                     if (Mathf.Abs(UI_Game.instance.progressBar.fillAmount - (tmp_progressBar_value - 0.3f + tmp_progressBar_desc)) <= 0.01)
                     {
-                        float tmp_current = Mathf.Abs(transform.eulerAngles.y - cube2.hitObject.transform.eulerAngles.y);
-                        Debug.Log(tmp_current);
-                        if (tmp_current < 20 || tmp_current > 340)
+                        Debug.Log(temp_carAngle_y);
+                        if (temp_carAngle_y < 20 || temp_carAngle_y > 340)
                         {
                             if (!isShowWin)
                             {
@@ -140,8 +139,7 @@ public class TrueParkingSpace : MonoBehaviour
 
                     if (Mathf.Abs(UI_Game.instance.progressBar.fillAmount - (tmp_progressBar_value - 0.3f + tmp_progressBar_desc)) <= 0.01)
                     {
-                        float tmp_current = Mathf.Abs(transform.eulerAngles.y - cube2.hitObject.transform.eulerAngles.y);
-                        if (tmp_current < 20 || tmp_current > 340)
+                        if (temp_carAngle_y < 20 || temp_carAngle_y > 340)
                         {
                             if (!isShowWin)
                             {
