@@ -10,7 +10,7 @@ public class TouchGesture : MonoBehaviour
 
     bool tweened;
     float tweenTime;
-    bool flag;
+    bool isDragging;
     Vector3 firstTouchPos;
     Vector3 curPos;
     Vector3 offsetPos;
@@ -34,23 +34,23 @@ public class TouchGesture : MonoBehaviour
 
     void TouchDir()
     {
-        // The flag check ignores a repeated down event while a drag is already in progress, so
+        // The isDragging check ignores a repeated down event while a drag is already in progress, so
         // firstTouchPos is not reset mid-drag.
-        if (Input.GetMouseButtonDown(0) && !flag)
+        if (Input.GetMouseButtonDown(0) && !isDragging)
         {
-            flag = true;
+            isDragging = true;
             tweened = false;
             firstTouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
         }
         if (Input.GetMouseButtonUp(0))
         {
-            flag = false;
+            isDragging = false;
             tweened = true;
             tweenTime = 0;
             aa = 2;
         }
-        if (flag)
+        if (isDragging)
         {
             curPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // firstTouchPos is moved to curPos each frame, so offsetPos is a per-frame delta, not
@@ -87,19 +87,19 @@ public class TouchGesture : MonoBehaviour
             }
             // Coasting after release scales the last drag delta down linearly, e.g. at tweenTime 1
             // of maxTweenTime 2 it applies half of offsetPos.
-            Vector3 tweenEndPos = offsetPos * (1 - tweenTime / maxTweenTime);
-            obj.transform.Rotate(new Vector3(tweenEndPos.y, -tweenEndPos.x, 0) * speed);
+            Vector3 tweenOffsetPos = offsetPos * (1 - tweenTime / maxTweenTime);
+            obj.transform.Rotate(new Vector3(tweenOffsetPos.y, -tweenOffsetPos.x, 0) * speed);
             if (obj.transform.localRotation.eulerAngles.x <= 350&&
                 obj.transform.localRotation.eulerAngles.x > 340)
             {
                 obj.transform.localRotation = Quaternion.Euler(new Vector3(350, obj.transform.localRotation.eulerAngles.y, 0));
-                obj.transform.Rotate(new Vector3(0, -tweenEndPos.x, 0) * speed);
+                obj.transform.Rotate(new Vector3(0, -tweenOffsetPos.x, 0) * speed);
             }
             else if (obj.transform.localRotation.eulerAngles.x >= 70 &&
                 obj.transform.localRotation.eulerAngles.x < 80)
             {
                 obj.transform.localRotation = Quaternion.Euler(new Vector3(70, obj.transform.localRotation.eulerAngles.y, 0));
-                obj.transform.Rotate(new Vector3(0, -tweenEndPos.x, 0)* speed);
+                obj.transform.Rotate(new Vector3(0, -tweenOffsetPos.x, 0)* speed);
             }
             obj.transform.localRotation = Quaternion.Euler(new Vector3(obj.transform.localRotation.eulerAngles.x, obj.transform.localRotation.eulerAngles.y, 0));
         }
